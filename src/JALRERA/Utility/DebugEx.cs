@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+
+namespace JALRERA.Utility {
+	public static class DebugEx {
+
+		public static void EditorCode(Action code) {
+
+		}
+
+	}
+
+}

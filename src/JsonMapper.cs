@@ -1,0 +1,42 @@
+using System;
+
+using LitJson;
+
+using UnityEngine;
+
+public class JsonMapper
+{
+    /// <summary>
+    /// Runs on first use of this class. It registers LitJson conversions that write float and
+    /// ulong, and read doubles into float and ints into long.
+    /// </summary>
+    static JsonMapper()
+    {
+        LitJson.JsonMapper.RegisterExporter(new ExporterFunc<float>((obj, writer) =>
+        {
+            writer.Write(Convert.ToDouble(obj));
+        }));
+        LitJson.JsonMapper.RegisterExporter(new ExporterFunc<ulong>((obj, writer) =>
+        {
+            writer.Write(Convert.ToUInt64(obj));
+        }));
+        LitJson.JsonMapper.RegisterImporter<double, float>((input) =>
+        {
+            return Convert.ToSingle(input);
+        });
+        LitJson.JsonMapper.RegisterImporter<int, long>((input) =>
+        {
+            return Convert.ToInt64(input);
+        });
+    }
+
+    public static T ToObject<T>(string json)
+    {
+        return LitJson.JsonMapper.ToObject<T>(json);
+    }
+
+    public static string ToJson(object obj)
+    {
+        return LitJson.JsonMapper.ToJson(obj);
+    }
+}

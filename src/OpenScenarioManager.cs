@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state or behaviour; both Unity callbacks are empty.
+/// </summary>
+public class OpenScenarioManager : MonoBehaviour
+{
+
+
+	// Use this for initialization
+	void Start()
+	{
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+
+	}
+}
