@@ -14,9 +14,9 @@ public static class CoroutineCommon
     {
         SystemManager.Instance.StartCoroutine(DoCallWaitForOneFrame(act));
     }
-    public static void CallWaitForSeconds(float seconds, Action act)
+    public static void CallWaitForSeconds(float time, Action onComplete)
     {
-        SystemManager.Instance.StartCoroutine(DoCallWaitForSeconds(seconds, act));
+        SystemManager.Instance.StartCoroutine(DoCallWaitForSeconds(time, onComplete));
     }
     static IEnumerator DoCallWaitForOneFrame(Action act)
     {

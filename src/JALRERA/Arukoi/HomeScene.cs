@@ -164,14 +164,14 @@ namespace JALRERA.Arukoi {
                         ShowStartUp();
 
                     } else if (SystemManager.CanProvideAppReviewReward(GameManager.SaveData.CharmLevel)) {
-                        SystemManager.ShowProvideAppReviewDialog(onYes: () => {
+                        SystemManager.ShowProvideAppReviewDialog(onReward: () => {
                             JALRERA.UI.DefaultDialog.Create(style: JALRERA.UI.DialogStyle.OK,
                                 message: "レビューしていただき\nありがとうございました！\nダイヤを１つプレゼントしました！").Show();
                             GameManager.SaveData.Dia++;
                             _header.StatusUpdate();
 
 
-                        }, onCancel: () => {
+                        }, onClose: () => {
                             ShowFirstFinishMessage();
                         });
 
@@ -343,7 +343,7 @@ namespace JALRERA.Arukoi {
                 // Growth is also unfrozen here so the tutorial plots can ripen.
                 CoroutineCommon.CallWaitForSeconds(0.5f, () => {
                     _isAcitveWaiting = false;
-                    TutorialManager.StartTutorial(nextScene, onSceneStartCallback: Tutorial_SceneStart, onCompletedCallback: Tutorial_SceneComplete);
+                    TutorialManager.StartTutorial(nextScene, onSceneStart: Tutorial_SceneStart, onSceneComplete: Tutorial_SceneComplete);
                 });
 
             } else {
@@ -509,9 +509,9 @@ namespace JALRERA.Arukoi {
         /// お知らせ表示＆ログインボーナス＆広告ボタン
         /// </summary>
         void ShowStartUp() {
-            SystemManager.ShowInformation(isActive: true, onCompleted: () => {
+            SystemManager.ShowInformation(isSplashShow: true, onClose: () => {
 
-                UIManager.ShowTipsOrTextAD(onCompleted: () => {
+                UIManager.ShowTipsOrTextAD(onComplete: () => {
                     ProvideLoginBonus(onComplete: () => {
                         SystemManager.ShowAMoAdNatural(true);
                         SystemManager.ChartBoost_ShowInterstitialAD("Home Screen");
@@ -535,7 +535,7 @@ namespace JALRERA.Arukoi {
                     UIManager.ShowLoginBonus(currentLoginDay,
                         onSelected: (type) => {
                             switch (type) {
-                                case LoginBonusType.Dia:
+                                case LoginBonusType.Diamond:
                                     GameManager.SaveData.Dia++;
                                     _header.StatusUpdate();
                                     break;
@@ -589,7 +589,7 @@ namespace JALRERA.Arukoi {
             _rtSQAppParent.RemoveChildrens();
             SystemManager.NetworkConnection(
                 url: AppData.URL_JSON_PR_APP,
-                onComplete: (www) => {
+                Done: (www) => {
                     var root = Json.Deserialize(www.text) as IDictionary;
                     int isShow = 0;
                     // The feed is shown only when the top-level "is_show" is the string "1". Each
@@ -795,7 +795,7 @@ namespace JALRERA.Arukoi {
                 GameManager.SaveData.VegetableCrops.RemoveRange(0, Google2u.Farms.Instance.CurrentFarmsRow()._CropsSize);
 
                 bool isStartAnimeComp = false;
-                _farm.PlayTruckStart(onComplete: () => isStartAnimeComp = true);
+                _farm.PlayTruckStart(OnStartComplet: () => isStartAnimeComp = true);
                 // Waits for the truck animation's completion callback before updating the header.
                 // The money is already added above, so the visible totals only change after the
                 // truck leaves.
@@ -873,8 +873,8 @@ namespace JALRERA.Arukoi {
                         // シェアやめるが発動してもしなくてもシェア終了としてみなす。
                         if (isSucceeded) {
                             GameManager.SaveData.ProvideShareReward(onCompleted: () => {
-                                IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("share", type.ToString("G"));
-                                AdBrixPluginIOS.RetentionWithParam("share", type.ToString("G"));
+                                IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("share", shareType.ToString("G"));
+                                AdBrixPluginIOS.RetentionWithParam("share", shareType.ToString("G"));
                                 Google2u.SupportItems.Instance.GetRow(Google2u.SupportItems.rowIds.ID_1).Get();
 
                                 ShowNewIconSupportItem(true);
@@ -883,7 +883,7 @@ namespace JALRERA.Arukoi {
                         }
                         TutorialManager.Next(scene: TutorialScene.Share2);
                     };
-                    shareDialog.SetButtonYes(onClick: () => {
+                    shareDialog.SetButtonYes(click: () => {
                         SystemManager.ShowAMoAdNatural(true);
                         TutorialManager.Next(scene: TutorialScene.Share2);
                     });
@@ -904,13 +904,13 @@ namespace JALRERA.Arukoi {
                     var newGameDialog = DefaultDialog.Create(
                         style: DialogStyle.YesNo,
                         message: howMany);
-                    newGameDialog.SetKeyValues(values: new Dictionary<string, string>() {
+                    newGameDialog.SetKeyValues(keyValues: new Dictionary<string, string>() {
                         { "・納屋レベル", string.Format("レベル{0} 最大栽培数{1}", GameManager.SaveData.FarmLevel, Google2u.Farms.Instance.Rows.Find(farm => farm._FarmID == GameManager.SaveData.FarmLevel)._SoilSize) },
                         { "・入荷済みの野菜", "全て（レベル１から）" },
                         { "・ダイヤ", string.Format("{0}個", GameManager.SaveData.Dia.ToString("#,0")) },
                         { "・お助けアイテム", "全て" },
                     }, width: 800);
-                    newGameDialog.SetButtonYes(onClick: () => {
+                    newGameDialog.SetButtonYes(click: () => {
                         // Either answer marks the first outro as seen, so the explanation is shown
                         // only once.
                         if (PlayerPrefs.GetInt( "PrefKey.FirstOutro", 0) != 1) {
@@ -924,7 +924,7 @@ namespace JALRERA.Arukoi {
                             UIManager.LoadScene(SceneName.Home);
                         });
                     });
-                    newGameDialog.SetButtonNo(onClick: () => {
+                    newGameDialog.SetButtonNo(click: () => {
                         if (PlayerPrefs.GetInt( "PrefKey.FirstOutro", 0) != 1) {
                             PlayerPrefs.SetInt( "PrefKey.FirstOutro", 1);
                             UIManager.ShowMessageText(
@@ -947,10 +947,10 @@ namespace JALRERA.Arukoi {
                         var movieDialog = DefaultDialog.Create(
                             style: DialogStyle.YesNo,
                             message: message2);
-                        movieDialog.SetButtonYes(onClick: () => {
+                        movieDialog.SetButtonYes(click: () => {
                             IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("play_movie_ad");
                             AdBrixPluginIOS.Retention("play_movie_ad");
-                            SystemManager.AdfurikunMovieAdStart(onMovieAdFinished: (status) => {
+                            SystemManager.AdfurikunMovieAdStart(completion: (status) => {
                                 switch (status) {
                                     // 最後まで見たら
                                     case AdfurikunMovieRewardUtility.ADF_MovieStatus.FinishedPlaying:
@@ -963,7 +963,7 @@ namespace JALRERA.Arukoi {
                                 }
                             });
                         });
-                        movieDialog.SetButtonNo(onClick: () => {
+                        movieDialog.SetButtonNo(click: () => {
                             SystemManager.ShowAMoAdNatural(true);
                         });
                         movieDialog.Show();

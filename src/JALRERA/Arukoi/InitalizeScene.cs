@@ -137,7 +137,7 @@ namespace JALRERA.Arukoi
                 AdBrixPluginIOS.FirstTimeExperience("initialize");
                 IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience("initialize");
                 GameManager.SaveData.Reset();
-                SaveData.Save(GameManager.SaveData);
+                GoogleSheet.SaveData_2.Save(GameManager.SaveData);
                 TutorialManager.CurrentScene = TutorialScene.Initialize;
                 GameManager.LoadScenarioScene();
             }

@@ -125,9 +125,9 @@ namespace JALRERA.Manager
         /// Advances only if the current step still matches, so repeated calls for the same step
         /// advance only once.
         /// </summary>
-        public static void Next(TutorialScene checkScene)
+        public static void Next(TutorialScene scene)
         {
-            if(checkScene == TutorialManager.CurrentScene)
+            if(scene == TutorialManager.CurrentScene)
                 TutorialManager.Next();
         }
 

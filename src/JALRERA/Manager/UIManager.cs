@@ -35,13 +35,13 @@ namespace JALRERA.Manager
         public static Canvas DefaultCanvas { get { return instance._defaultCanvas; } }
         public static RectTransform DefaultRectTransform { get { return instance._defaultCanvas.GetComponent<RectTransform>(); } }
 
-        public static void ShowLoginBonus(int currentLoginDay, Action<LoginBonusType> onProvide, Action onCompletion)
+        public static void ShowLoginBonus(int currentLoginDay, Action<LoginBonusType> onSelected, Action onComplete)
         {
             GameObject bonusPanelObject = Instantiate(instance._loginBonusPanelPrefab);
             LoginBonusPanel bonusPanel = bonusPanelObject.GetComponent<LoginBonusPanel>();
             // The panel is destroyed only after onCompletion runs, so the callback can still read
             // the panel's state.
-            bonusPanel.Show(instance._defaultCanvas.transform, currentLoginDay, onProvide, () => { if (onCompletion != null) onCompletion(); Destroy(bonusPanel.gameObject); });
+            bonusPanel.Show(instance._defaultCanvas.transform, currentLoginDay, onSelected, () => { if (onComplete != null) onComplete(); Destroy(bonusPanel.gameObject); });
         }
 
         public static void ShowTipsOrTextAD(Action onComplete)
@@ -88,13 +88,13 @@ namespace JALRERA.Manager
             }
         }
 
-        public static void ShowMessageText(string message, Action onComplete)
+        public static void ShowMessageText(string message, Action comp)
         {
             instance._messagePanel.gameObject.SetActive(true);
             instance._messageBox.Show(message, () =>
             {
                 instance._messagePanel.gameObject.SetActive(false);
-                if (onComplete != null) onComplete();
+                if (comp != null) comp();
             }, null, null, true);
         }
 
@@ -427,7 +427,7 @@ namespace JALRERA.Manager
             // later GetActiveScene calls such as UnloadNowScene.
             if (isAdding)
             {
-                Scene scene = SceneManager.GetSceneByName(sceneName);
+                var scene = SceneManager.GetSceneByName(sceneName);
                 SceneManager.SetActiveScene(scene);
             }
             if (onComplete != null) onComplete();

@@ -45,11 +45,11 @@ namespace JALRERA.UI
             }
         }
 
-        public static DefaultDialog Create(DialogStyle style = DialogStyle.YesNo, string title = "")
+        public static DefaultDialog Create(DialogStyle style = DialogStyle.YesNo, string message = "")
         {
             GameObject obj = UnityEngine.Object.Instantiate(UIManager.DialogPrefab);
             DefaultDialog dialog = obj.GetComponent<DefaultDialog>();
-            dialog.SetTitle(title);
+            dialog.SetTitle(message);
             dialog.SetStyle(style);
             return dialog;
         }

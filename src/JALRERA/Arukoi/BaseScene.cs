@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace JALRERA.Arukoi
+{
+    public class BaseScene : MonoBehaviour
+    {
+        protected virtual void Awake()
+        {
+        }
+    }
+}

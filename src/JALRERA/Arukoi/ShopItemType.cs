@@ -1,0 +1,11 @@
+namespace JALRERA.Arukoi
+{
+    /// <summary>
+    /// In the order of the shop's toggles.
+    /// </summary>
+    public enum ShopItemType
+    {
+        Dia,
+        SupportItem,
+    }
+}

@@ -1,0 +1,4 @@
+namespace JALRERA.Arukoi
+{
+    public delegate void WateringMaterMaxDelegate();
+}

@@ -1,0 +1,12 @@
+namespace JALRERA.UI
+{
+    public enum DialogStyle
+    {
+        YesNo,
+        OK,
+        Progress,
+        Share,
+        Events,
+        MessageOnly,
+    }
+}

@@ -1,0 +1,9 @@
+namespace JALRERA.UI
+{
+    public enum ShareType
+    {
+        Twitter,
+        Facebook,
+        LINE,
+    }
+}
