@@ -103,6 +103,8 @@ namespace UnityEngine
 
         public Transform transform { get { return rectTransform; } }
 
+        public GameObject gameObject { get { return this; } }
+
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
