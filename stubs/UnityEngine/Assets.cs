@@ -218,7 +218,7 @@ namespace UnityEngine
         /// <summary>Downloads once into the bundle cache, then reads from there until the cache is cleaned.</summary>
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc = 0)
         {
-            var cached = Path.Combine(Caching.Folder, Uri.EscapeDataString(url) + "_" + hash);
+            var cached = Path.Combine(Caching.Folder, Uri.EscapeDataString(url + "_" + hash));
             if (File.Exists(cached)) return new WWW("file://" + cached);
             var www = new WWW(url);
             if (www.error == null)
