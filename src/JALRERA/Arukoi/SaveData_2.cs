@@ -223,11 +223,11 @@ namespace JALRERA.GoogleSheet
 		}
 
 		/// <summary>
-		/// Once a calendar day.
+		/// Compares only the day of the month, as the old save did.
 		/// </summary>
 		public bool CanShareReward()
 		{
-			return LastShareReward == DateTime.MinValue || LastShareReward.Date != DateTime.Now.Date;
+			return LastShareReward == DateTime.MinValue || LastShareReward.Day != DateTime.Now.Day;
 		}
 
 		public void ProvideShareReward(Action onCompleted)
