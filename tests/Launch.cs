@@ -27,12 +27,25 @@ namespace Tests
             finally { if (Directory.Exists(folder)) Directory.Delete(folder, true); }
         }
 
+        /// <summary>A failure inside the launch comes back as its text: assertion exceptions don't cross domains.</summary>
         public static void Run(string dataFolder, CrossAppDomainDelegate body)
         {
             var domain = AppDomain.CreateDomain("launch", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
             domain.SetData("data", dataFolder);
-            try { domain.DoCallBack(body); }
+            domain.SetData("body", body);
+            try
+            {
+                domain.DoCallBack(RunBody);
+                var failure = (string)domain.GetData("failure");
+                if (failure != null) throw new Xunit.Sdk.XunitException(failure);
+            }
             finally { AppDomain.Unload(domain); }
+        }
+
+        static void RunBody()
+        {
+            try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))(); }
+            catch (Exception e) { AppDomain.CurrentDomain.SetData("failure", e.ToString()); }
         }
     }
 

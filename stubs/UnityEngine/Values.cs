@@ -146,7 +146,9 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random random = new System.Random();
+        static System.Random random = new System.Random();
+
+        public static void InitState(int seed) { random = new System.Random(seed); }
 
         /// <summary>Integers: max excluded, as in Unity.</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }

@@ -92,6 +92,11 @@ namespace JALRERA.UI
             return true;
         }
 
+        private void OnDestroy()
+        {
+            SystemManager.CloseDetailDalogHandler -= CloseDialogEvent;
+        }
+
         #endregion
     }
 }
