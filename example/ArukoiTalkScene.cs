@@ -14,8 +14,7 @@ namespace Start
             var scene = new GameObject("ArukoiTalkScene").AddComponent<ArukoiTalkScene>();
             var selection = Prefab<AdvUguiSelection>("AdvUguiSelection");
             selection.gameObject.AddComponent<Button>();
-            Object.DestroyImmediate(Get<AdvUguiSelection>(scene, "_selectionPrefab").gameObject);
-            Set(scene, "_selectionPrefab", selection);
+            Replace(scene, "_selectionPrefab", selection);
 
             var input = new GameObject("UtageInputField").AddComponent<UtageInputField>();
             Object.DestroyImmediate(input.engine.gameObject);

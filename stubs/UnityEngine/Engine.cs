@@ -104,9 +104,10 @@ namespace UnityEngine
         {
             if (component is MonoBehaviour mb)
             {
+                // Registered before the objects that fill its fields, so it starts and updates before them.
+                if (!component.go.isAsset) behaviours.Add(mb);
                 SerializedFields.FillDefaults(mb);
                 if (component.go.isAsset) return;
-                behaviours.Add(mb);
                 if (awakeQueue != null) awakeQueue.Add(mb);
                 else if (component.go.activeInHierarchy) Awaken(mb);
             }
