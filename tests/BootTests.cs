@@ -33,7 +33,7 @@ namespace Tests
                 Assert.Equal("0円", Game.Text("_txtFarmMoney"));
             });
         }
-            [Fact]
+        [Fact]
         public void AnOldSaveIsMigratedAtBootAndThenDeleted()
         {
             Launch.Run(() =>

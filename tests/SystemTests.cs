@@ -70,7 +70,8 @@ namespace Tests
         {
             Launch.Run(() =>
             {
-                var game = Game.AtHome();
+                // the feed lists the game itself under this name
+                var game = Game.AtHome(save => JALRERA.Utility.AppData.APP_NAME_SHORT = "農場ゲーム");
                 var app = Assert.Single(UnityEngine.Object.FindObjectsOfType<SQApps>(), cell => cell.name == "SQApps(Clone)");
                 Assert.Equal("サンプルアプリ", app.txtAppTitle.text);
                 Assert.True(app.imgAppIcon.enabled);
