@@ -87,8 +87,6 @@ namespace UnityEngine
 
         static string NameOf(string line) { return line.Split('=', ':')[0].Trim(); }
 
-        public string[] GetAllAssetNames() { return lines.Select(NameOf).ToArray(); }
-
         public Object LoadAsset(string assetName, Type type)
         {
             var line = lines.FirstOrDefault(l => Key(NameOf(l)) == Key(assetName));
@@ -173,8 +171,6 @@ namespace UnityEngine
 
         public string[] GetAllAssetBundles() { return bundles.ToArray(); }
 
-        public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
-
         public Hash128 GetAssetBundleHash(string assetBundleName) { return new Hash128(assetBundleName); }
     }
 
@@ -241,8 +237,6 @@ namespace UnityEngine
         public byte[] bytes { get; private set; }
 
         public bool isDone { get { return Time.frameCount > frame; } }
-
-        public float progress { get { return isDone ? 1f : 0f; } }
 
         public override bool keepWaiting { get { return !isDone; } }
 

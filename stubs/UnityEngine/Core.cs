@@ -108,8 +108,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value); }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static void DeleteKey(string key)
         {
             if (Values.Remove(key)) Save();
@@ -137,8 +135,6 @@ namespace UnityEngine
 
         public static void LogError(object message) { Log("Error: " + message); }
 
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-
         public static void LogException(Exception exception) { Log("Exception: " + exception); }
     }
 
@@ -151,10 +147,9 @@ namespace UnityEngine
 
         public static int frameCount { get; internal set; }
 
-        public static float realtimeSinceStartup { get { return time; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Return = 13, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -173,7 +168,6 @@ namespace UnityEngine
 
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
     }
 
     public static class Screen
@@ -232,8 +226,6 @@ namespace UnityEngine
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-
         internal IEnumerable<Type> Types() { return new[] { m_Type0, m_Type1, m_Type2 }.Where(t => t != null); }
     }
 
@@ -274,10 +266,6 @@ namespace UnityEngine
         internal bool done;
 
         public virtual bool isDone { get { return done; } }
-
-        public float progress { get { return isDone ? 1f : 0f; } }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class ResourceRequest : AsyncOperation

@@ -342,7 +342,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name) { active = source.active, layer = source.layer, tag = source.tag };
+            var copy = new GameObject(source.name) { active = source.active, layer = source.layer };
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (var c in source.components.Where(c => !(c is Transform)))

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return id; }
-
         public override int GetHashCode() { return id; }
 
         public override bool Equals(object other)
@@ -114,10 +112,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public string tag { get; set; }
-
-        public Scene scene { get { return new Scene(transform.root.gameObject.sceneHandle); } }
-
         public void SetActive(bool value)
         {
             if (active == value) return;
@@ -163,16 +157,6 @@ namespace UnityEngine
                 .SelectMany(go => go.components.OfType<T>()).ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var found = t.gameObject.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-
         /// <summary>Calls every method of that name on this object's MonoBehaviours, private ones included.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -198,8 +182,6 @@ namespace UnityEngine
 
         public override string name { get { return go.name; } set { go.name = value; } }
 
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-
         public Component GetComponent(Type type) { return go.GetComponent(type); }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -209,8 +191,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -254,8 +234,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -273,8 +251,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -283,8 +259,6 @@ namespace UnityEngine
             Engine.Reparent(this, newParent);
             if (worldPositionStays) position = world;
         }
-
-        public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName); }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 

@@ -11,9 +11,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return Engine.SceneName(handle); } }
 
-        public bool isLoaded { get { return name != null; } }
-
-        public bool IsValid() { return isLoaded; }
     }
 
     public static class SceneManager

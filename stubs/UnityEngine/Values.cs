@@ -40,7 +40,6 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -72,8 +71,6 @@ namespace UnityEngine
     public struct Quaternion
     {
         public float x, y, z, w;
-
-        public static Quaternion identity { get { return new Quaternion { w = 1f }; } }
     }
 
     [Serializable]
@@ -153,6 +150,5 @@ namespace UnityEngine
         /// <summary>Integers: max excluded, as in Unity.</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 }
