@@ -32,7 +32,7 @@ namespace Tests
             Launch.Run(() =>
             {
                 var game = Game.AtHome(save => { save.Money = 1500; save.CharmPoint = 20; save.CharmLevel = 2; save.ScenarioRoots[0]["2"] = 0; });
-                Func<bool> secondBlack = () => Game.Find("CharmItemCell(Clone)#2").transform.Find("_imgBlack").gameObject.activeSelf;
+                Func<bool> secondBlack = () => Start.Scenes.Get<Image>(Game.Find("CharmItemCell(Clone)#2").GetComponent<CharmItemCell>(), "_imgBlack").gameObject.activeSelf;
                 game.Do("CharmUP click", "wait 2");
                 Assert.True(secondBlack());
                 game.Do("CharmItemCell(Clone)#1 OnClick", "wait 1", "CharmUPScene OnClickBuy", "wait 3");
