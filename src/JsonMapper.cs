@@ -8,7 +8,8 @@ public class JsonMapper
 {
     /// <summary>
     /// Runs on first use of this class. It registers LitJson conversions that write float and
-    /// ulong, and read doubles into float and ints into long.
+    /// ulong, and read doubles into float, ints into long and longs into ulong; dates go in
+    /// round-trip form.
     /// </summary>
     static JsonMapper()
     {
@@ -27,6 +28,19 @@ public class JsonMapper
         LitJson.JsonMapper.RegisterImporter<int, long>((input) =>
         {
             return Convert.ToInt64(input);
+        });
+        // The save keeps money above the int range and dates to the tick.
+        LitJson.JsonMapper.RegisterImporter<long, ulong>((input) =>
+        {
+            return Convert.ToUInt64(input);
+        });
+        LitJson.JsonMapper.RegisterExporter(new ExporterFunc<DateTime>((obj, writer) =>
+        {
+            writer.Write(obj.ToString("o", System.Globalization.CultureInfo.InvariantCulture));
+        }));
+        LitJson.JsonMapper.RegisterImporter<string, DateTime>((input) =>
+        {
+            return DateTime.Parse(input, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind);
         });
     }
 

@@ -2,7 +2,6 @@ namespace JALRERA.GoogleSheet
 {
 	using System;
 	using System.Collections.Generic;
-	using System.Globalization;
 	using System.IO;
 	using System.Linq;
 	using System.Text;
@@ -44,23 +43,6 @@ namespace JALRERA.GoogleSheet
 		public List<Dictionary<string, int>> ScenarioRoots { get; set; }	// 周回ごとの 魅力レベル、選択肢
 
 		#endregion
-
-		/// <summary>
-		/// LitJson writes DateTime only to the second and reads no long into ulong; these keep
-		/// both whole (DateTime in round-trip form, money above int range).
-		/// </summary>
-		static SaveData_2()
-		{
-			LitJson.JsonMapper.RegisterExporter<DateTime>((obj, writer) => {
-				writer.Write(obj.ToString("o", CultureInfo.InvariantCulture));
-			});
-			LitJson.JsonMapper.RegisterImporter<string, DateTime>((input) => {
-				return DateTime.Parse(input, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
-			});
-			LitJson.JsonMapper.RegisterImporter<long, ulong>((input) => {
-				return Convert.ToUInt64(input);
-			});
-		}
 
 		public SaveData_2()
 		{
@@ -288,15 +270,18 @@ namespace JALRERA.GoogleSheet
 			LastSpecialReward = OldSaveData.LastSpecialReward;
 			FarmMoney = OldSaveData.FarmMoney;
 			FarmLevel = OldSaveData.FarmLevel;
-			VegetableSoils = OldSaveData.VegetableSoils.ToDictionary(kvp => kvp.Key.ToString("D"), kvp => kvp.Value);
-			VegetableRanks = OldSaveData.VegetableRanks.ToDictionary(kvp => kvp.Key.ToString("D"), kvp => kvp.Value);
-			SupportItems = OldSaveData.SupportItems.ToDictionary(kvp => kvp.Key.ToString("D"), kvp => kvp.Value);
-			UsingSupportItems = OldSaveData.UsingSupportItems.ToDictionary(kvp => kvp.Key.ToString("D"), kvp => kvp.Value);
+			VegetableSoils = KeyedByString(OldSaveData.VegetableSoils);
+			VegetableRanks = KeyedByString(OldSaveData.VegetableRanks);
+			SupportItems = KeyedByString(OldSaveData.SupportItems);
+			UsingSupportItems = KeyedByString(OldSaveData.UsingSupportItems);
 			VegetableCrops = new List<int>(OldSaveData.VegetableCrops);
 			ReleaseCharmUpItems = new List<int>(OldSaveData.ReleaseCharmUpItems);
-			ScenarioRoots = OldSaveData.ScenarioRoots
-				.Select(wrapper => wrapper.Dictionary.ToDictionary(kvp => kvp.Key.ToString("D"), kvp => kvp.Value))
-				.ToList();
+			ScenarioRoots = OldSaveData.ScenarioRoots.Select(wrapper => KeyedByString(wrapper.Dictionary)).ToList();
+		}
+
+		private static Dictionary<string, T> KeyedByString<T>(Dictionary<int, T> dictionary)
+		{
+			return dictionary.ToDictionary(kvp => kvp.Key.ToString("D"), kvp => kvp.Value);
 		}
 
 		/// <summary>
