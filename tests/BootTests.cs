@@ -77,7 +77,7 @@ namespace Tests
             {
                 var game = Game.Boot().Do("wait 3");
                 Directory.CreateDirectory(Utage.FileIOManagerBase.SdkTemporaryCachePath);
-                game.Do("InitalizeScene OnClickDataRecovery", "btnYes click");
+                game.Do("_btnDataRecovery click", "btnYes click");
                 Assert.False(Game.Shown("_txtTapToStart"));
                 Assert.False(Directory.Exists(Utage.FileIOManagerBase.SdkTemporaryCachePath));
                 game.Do("wait 3");

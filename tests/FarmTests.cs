@@ -86,7 +86,7 @@ namespace Tests
                     save.VegetableCrops.AddRange(Enumerable.Repeat(29, 24));
                     save.VegetableSoils["1"] = "ID_1";
                 });
-                game.Do("SupportItem click", "wait 1", "SupportItemCell(Clone)#3 OnClick", "btnYes click", "wait 1");
+                game.Do("SupportItem click", "wait 1", "_btnUse#3 click", "btnYes click", "wait 1");
                 Assert.Equal(DateTime.MinValue, Save.UsingSupportItems["4"]);
                 Assert.Equal("", Game.Text("_txtTimeValue"));
                 game.Do("Soil1 OnPointerExit", "wait 2");
@@ -118,10 +118,9 @@ namespace Tests
             Launch.Run(() =>
             {
                 var game = Game.AtHome(save => save.FarmMoney = 60000);
-                game.Do("Farm click", "wait 1", "FarmItemCell(Clone)#2 OnClick");
+                game.Do("Farm click", "wait 1", "_btnFarm#2 click");
                 Assert.Equal("6<size=40>UP!!</size>", Game.Text("_txtDetailSoilUPValue"));
-                Assert.True(Interactable("_btnDetailBuy"));
-                game.Do("FarmScene OnClickBuy", "wait 1");
+                game.Do("_btnDetailBuy click", "wait 1");
                 Assert.Equal(2, Save.FarmLevel);
                 Assert.Equal("10,000円", Game.Text("_txtFarmMoney"));
                 Assert.Equal("0 / 50", Game.Text("_txtCropsValue"));
@@ -138,9 +137,9 @@ namespace Tests
             Launch.Run(() =>
             {
                 var game = Game.AtHome(save => save.FarmMoney = 15000);
-                game.Do("Vegetables click", "wait 1", "VegetableItemCell(Clone)#2 OnClick");
+                game.Do("Vegetables click", "wait 1", "VegetableItemCell(Clone)#2 click");
                 Assert.Equal("未入荷", Game.Text("_txtDetailRankValue"));
-                game.Do("VegetableScene OnClickBuy", "VegetableItemCell(Clone)#1 OnClick", "VegetableScene OnClickBuy");
+                game.Do("_btnDetailBuy click", "VegetableItemCell(Clone)#1 click", "_btnDetailBuy click");
                 Assert.Equal("Rank 2", Game.Text("_txtDetailRankValue"));
                 Assert.Equal("5,000円", Game.Text("_txtFarmMoneyValue"));
                 Assert.Equal(1, Save.VegetableRanks["2"]);
@@ -154,7 +153,7 @@ namespace Tests
             Launch.Run(() =>
             {
                 var game = Game.AtHome(save => save.SupportItems["1"] = 1);
-                game.Do("SupportItem click", "wait 1", "SupportItemCell(Clone)#1 OnClick", "btnYes click", "wait 2");
+                game.Do("SupportItem click", "wait 1", "_btnUse#1 click", "btnYes click", "wait 2");
                 Assert.Equal(0, Save.SupportItems["1"]);
                 Assert.InRange(int.Parse(Game.Text("_txtTimeValue")), GameData.RainyLimitSeconds - 5, GameData.RainyLimitSeconds);
                 Assert.Equal(10, Save.VegetableSoils.Count);
@@ -171,18 +170,17 @@ namespace Tests
         {
             Launch.Run(() =>
             {
-                Game.AtHome(save => save.FarmMoney = 49999).Do("Farm click", "wait 1", "FarmItemCell(Clone)#2 OnClick");
-                Assert.False(Interactable("_btnDetailBuy"));
+                Game.AtHome(save => save.FarmMoney = 49999).Do("Farm click", "wait 1", "_btnFarm#2 click", "_btnDetailBuy click", "wait 1");
+                Assert.Equal(1, Save.FarmLevel);
+                Assert.Equal(49999UL, Save.FarmMoney);
             });
             Launch.Run(() =>
             {
                 var game = Game.AtHome(save => { save.FarmMoney = 4999; save.VegetableRanks["1"] = 5; });
-                game.Do("Vegetables click", "wait 1", "VegetableItemCell(Clone)#2 OnClick");
-                Assert.False(Interactable("_btnDetailBuy"));
-                game.Do("VegetableScene OnClickBuy", "VegetableItemCell(Clone)#1 OnClick");
+                game.Do("Vegetables click", "wait 1", "VegetableItemCell(Clone)#2 click", "_btnDetailBuy click", "VegetableItemCell(Clone)#1 click");
                 Assert.Equal("最高品質！", Game.Text("_txtDetailRankValue"));
                 Assert.False(Game.Shown("_btnDetailBuy"));
-                game.Do("VegetableScene OnClickBuy", "VegetableItemCell(Clone)#5 OnClick");
+                game.Do("_btnDetailBuy click", "VegetableItemCell(Clone)#5 click");
                 Assert.Contains("レベル2 にする必要があります", Game.Text("txtTitle"));
                 Assert.Equal(4999UL, Save.FarmMoney);
                 Assert.False(Save.VegetableRanks.ContainsKey("2"));
@@ -200,7 +198,7 @@ namespace Tests
                 Assert.True(Interactable("SupportItemCell(Clone)#1"));
                 Assert.False(Interactable("SupportItemCell(Clone)#2"));
                 Assert.False(Interactable("SupportItemCell(Clone)#3"));
-                game.Do("Shop click", "wait 1", "ShopScene ChangeToggle ToggleSupportItem", "ShopItemsSupportItemCell(Clone)#4 OnClick", "btnEvents click");
+                game.Do("Shop click", "wait 1", "ShopScene ChangeToggle ToggleSupportItem", "_btnBuy#4 click", "btnEvents click");
                 Assert.Contains("「野菜の出荷単価２倍」の効果が\nまだ残っている", Game.Text("txtTitle"));
                 Assert.Equal(2, Save.SupportItems["4"]);
                 Assert.False(Save.UsingSupportItems.ContainsKey("4"));

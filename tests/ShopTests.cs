@@ -16,7 +16,7 @@ namespace Tests
             Launch.Run(() =>
             {
                 var game = Game.AtHome(save => { save.Money = 20000; save.ReleaseCharmUpItems.AddRange(new[] { 2, 3 }); });
-                game.Do("CharmUP click", "wait 2", "CharmItemCell(Clone)#3 OnClick", "wait 1", "CharmUPScene OnClickBuy");
+                game.Do("CharmUP click", "wait 2", "CharmItemCell(Clone)#3 click", "wait 1", "_btnDetailBuy click");
                 Assert.Equal("給料 10,000円", Game.Text("_txtPersonalMoneyValue"));
                 game.Do("wait 12");
                 Assert.Equal(3, GameManager.SaveData.CharmLevel);
@@ -33,15 +33,17 @@ namespace Tests
             {
                 var game = Game.AtHome(save => { save.Money = 1500; save.CharmPoint = 20; save.CharmLevel = 2; save.ScenarioRoots[0]["2"] = 0; });
                 Func<bool> secondBlack = () => Start.Scenes.Get<Image>(Game.Find("CharmItemCell(Clone)#2").GetComponent<CharmItemCell>(), "_imgBlack").gameObject.activeSelf;
-                game.Do("CharmUP click", "wait 2");
+                game.Do("CharmUP click", "wait 2", "CharmItemCell(Clone)#2 click", "wait 1");
                 Assert.True(secondBlack());
-                game.Do("CharmItemCell(Clone)#1 OnClick", "wait 1", "CharmUPScene OnClickBuy", "wait 3");
+                Assert.False(Game.Shown("_btnDetailBuy"));
+                game.Do("CharmItemCell(Clone)#1 click", "wait 1", "_btnDetailBuy click", "wait 3");
                 Assert.False(secondBlack());
                 Assert.Contains(2, GameManager.SaveData.ReleaseCharmUpItems);
                 Assert.Equal(40, GameManager.SaveData.CharmPoint);
                 Assert.Equal("給料 500円", Game.Text("_txtPersonalMoneyValue"));
-                game.Do("CharmItemCell(Clone)#1 OnClick", "wait 1");
-                Assert.False(Game.Find("_btnDetailBuy").GetComponent<Button>().interactable);
+                game.Do("CharmItemCell(Clone)#1 click", "wait 1", "_btnDetailBuy click", "wait 3");
+                Assert.Equal(40, GameManager.SaveData.CharmPoint);
+                Assert.Equal("給料 500円", Game.Text("_txtPersonalMoneyValue"));
             });
         }
 
@@ -50,15 +52,15 @@ namespace Tests
         {
             Launch.Run(() =>
             {
-                var game = Game.AtHome().Do("Shop click", "wait 2", "ShopItemsDiaCell(Clone)#3 OnClick", "wait 2");
+                var game = Game.AtHome().Do("Shop click", "wait 2", "_btnBuy#3 click", "wait 2");
                 Assert.Equal(0, GameManager.SaveData.Dia);
                 Assert.False(Game.Shown("DefaultDialog(Clone)"));
                 AndroidInAppPurchaseManager.PayForTests(true);
-                game.Do("ShopItemsDiaCell(Clone)#3 OnClick", "wait 2");
+                game.Do("_btnBuy#3 click", "wait 2");
                 Assert.Equal(6, GameManager.SaveData.Dia);
                 Assert.Contains("ダイヤを 6個 追加しました", Game.Screen());
                 Assert.Contains("初回のみ", Game.Screen());
-                game.Do("btnYes click", "ShopItemsDiaCell(Clone)#1 OnClick", "wait 2");
+                game.Do("btnYes click", "_btnBuy#1 click", "wait 2");
                 Assert.Equal(14, GameManager.SaveData.Dia);
                 Assert.Equal("14個", Game.Text("_txtDiaValue"));
                 Assert.DoesNotContain("初回のみ", Game.Screen());
@@ -72,15 +74,15 @@ namespace Tests
             {
                 var game = Game.AtHome(save => { save.Dia = 11; save.FarmMoney = 1000; });
                 game.Do("Shop click", "wait 2", "ShopScene ChangeToggle ToggleSupportItem", "wait 1",
-                    "ShopItemsSupportItemCell(Clone)#3 OnClick", "btnYes click", "wait 1",
-                    "ShopItemsSupportItemCell(Clone)#6 OnClick", "btnYes click", "wait 1");
+                    "_btnBuy#3 click", "btnYes click", "wait 1",
+                    "_btnBuy#6 click", "btnYes click", "wait 1");
                 Assert.Equal(3, GameManager.SaveData.SupportItems["3"]);
                 Assert.Equal(500000ul, GameManager.SaveData.Money);
                 Assert.Contains("500,000円", Game.Screen());
-                game.Do("btnYes click", "ShopItemsSupportItemCell(Clone)#7 OnClick", "btnYes click", "wait 1");
+                game.Do("btnYes click", "_btnBuy#7 click", "btnYes click", "wait 1");
                 Assert.Contains("農場資産が足りない", Game.Screen());
                 Assert.False(GameManager.SaveData.SupportItems.ContainsKey("7"));
-                game.Do("btnYes click", "ShopItemsSupportItemCell(Clone)#1 OnClick", "btnEvents click", "wait 2");
+                game.Do("btnYes click", "_btnBuy#1 click", "btnEvents click", "wait 2");
                 Assert.Equal(0, GameManager.SaveData.Dia);
                 Assert.True(GameManager.SaveData.UsingSupportItems.ContainsKey("1"));
                 Assert.False(Game.Shown("ShopScene"));
@@ -95,8 +97,10 @@ namespace Tests
             {
                 var game = Game.AtHome(save => save.FarmMoney = 100000500);
                 Assert.False(Game.Shown("_imgCaw"));
-                game.Do("Shop click", "wait 2", "ShopScene ChangeToggle ToggleSupportItem", "wait 1",
-                    "ShopItemsSupportItemCell(Clone)#7 OnClick", "btnYes click", "wait 2");
+                // no diamonds: the rain's button refuses the tap, the cow's takes farm money
+                game.Do("Shop click", "wait 2", "ShopScene ChangeToggle ToggleSupportItem", "wait 1", "_btnBuy#1 click");
+                Assert.False(Game.Shown("DefaultDialog(Clone)"));
+                game.Do("_btnBuy#7 click", "btnYes click", "wait 2");
                 Assert.Equal(500ul, GameManager.SaveData.FarmMoney);
                 Assert.True(Game.Shown("_imgCaw"));
             });

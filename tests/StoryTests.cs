@@ -37,16 +37,16 @@ namespace Tests
                 Read(game, "Soil1 OnPointerExit", "Soil2 OnPointerExit", "Soil3 OnPointerExit");
                 Read(game, "WateringCans click", "WateringCans click", "WateringCans click", "WateringCans click", "WateringCans click", "BubbleEffect(Clone) OnClickBubble");
                 Read(game, "Vegetables click");
-                Read(game, "VegetableItemCell(Clone)#2 OnClick", "VegetableScene OnClickBuy");
-                Read(game, "VegetableItemCell(Clone)#1 OnClick", "VegetableScene OnClickBuy");
+                Read(game, "VegetableItemCell(Clone)#2 click", "_btnDetailBuy click");
+                Read(game, "VegetableItemCell(Clone)#1 click", "_btnDetailBuy click");
                 Read(game, "AdvUguiSelection(Clone)#2 click");
                 Read(game, "ShareSNS click", "btnYes click");
-                Read(game, "SupportItem click", "wait 1", "SupportItemCell(Clone) OnClick");
+                Read(game, "SupportItem click", "wait 1", "_btnUse click");
                 Assert.True(Game.Shown("_rainyEffect"));
                 // the rain's five minutes pass on the clock, which the rain reads
                 GameManager.SaveData.UsingSupportItems["1"] = DateTime.Now.AddSeconds(-GameData.RainyLimitSeconds);
                 Read(game);
-                Read(game, "CharmUP click", "wait 1", "CharmItemCell(Clone) OnClick", "CharmUPScene OnClickBuy", "wait 5");
+                Read(game, "CharmUP click", "wait 1", "CharmItemCell(Clone) click", "_btnDetailBuy click", "wait 5");
                 Read(game, "AdvUguiSelection(Clone) click");
 
                 Assert.Equal(TutorialScene.Completed, TutorialManager.CurrentScene);
@@ -94,9 +94,9 @@ namespace Tests
                 var game = Game.AtHome(save => { save.CharmLevel = 2; save.ScenarioRoots.Last()["2"] = 2; });
                 Assert.False(Game.Shown("Memory"));
                 game.Do("Story click", "wait 1");
-                Assert.True(Interactable("_btnStory#3"));
-                Assert.False(Interactable("_btnStory#4"));
-                game.Do("StoryItemCell(Clone)#3 OnClick", "btnYes click", "wait 2");
+                game.Do("_btnStory#4 click");
+                Assert.False(Game.Shown("DefaultDialog(Clone)"));
+                game.Do("_btnStory#3 click", "btnYes click", "wait 2");
                 Assert.False(Interactable("AdvUguiSelection(Clone)#1"));
                 game.Do("wait 3");
                 Assert.Contains("Selected: Placeholder choice C", game.Log);
@@ -114,9 +114,8 @@ namespace Tests
                 game.Do("Memory click", "wait 1");
                 Assert.Equal("1周目", Game.Text("_txtMemoryNo"));
                 Assert.False(Game.Shown("MemoryItemCell(Clone)#2"));
-                game.Do("MemoryItemCell(Clone) OnClick", "wait 1");
-                Assert.True(Interactable("_btnStory#3"));
-                game.Do("StoryItemCell(Clone)#3 OnClick", "btnYes click", "wait 5");
+                game.Do("_btnMemory click", "wait 1");
+                game.Do("_btnStory#3 click", "btnYes click", "wait 5");
                 Assert.Contains("Selected: Placeholder choice A", game.Log);
             });
         }

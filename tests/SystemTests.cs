@@ -105,7 +105,11 @@ namespace Tests
         {
             Launch.Run(() =>
             {
-                var game = Game.AtHome().Do("key Escape", "wait 1");
+                // the support-item list closes itself, which leaves Home the last scene to unload
+                var game = Game.AtHome(save => save.SupportItems["1"] = 1)
+                    .Do("SupportItem click", "wait 1", "_btnUse click", "btnYes click", "wait 2", "key Escape", "wait 1");
+                Assert.True(Game.Shown("HomeScene"));
+                game.Do("key Escape", "wait 1");
                 Assert.Contains("を終了しますか？", Game.Screen());
                 game.Do("btnNo click");
                 Assert.False(Game.Shown("btnNo"));
@@ -130,7 +134,7 @@ namespace Tests
                 game.Do("key Escape", "wait 1", "key Escape", "wait 1");
                 Assert.False(Game.Shown("btnNo"));
                 Assert.False(Player.HasQuit);
-                game.Do("Vegetables click", "wait 1", "VegetableItemCell(Clone) OnClick", "key Escape", "wait 1");
+                game.Do("Vegetables click", "wait 1", "VegetableItemCell(Clone) click", "key Escape", "wait 1");
                 Assert.True(Game.Shown("VegetableScene"));
                 game.Do("key Escape", "wait 1");
                 Assert.False(Game.Shown("VegetableScene"));

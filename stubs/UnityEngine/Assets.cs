@@ -63,7 +63,7 @@ namespace UnityEngine
 
     /// <summary>
     /// A bundle is a text file, one asset a line: "Name" gives a blank asset of the requested type,
-    /// "Name=Full.Type.Name" a prefab holding that component, "Name:seconds" a sound of that length.
+    /// "Name=Full.Type.Name ..." a prefab holding those components in that order, "Name:seconds" a sound of that length.
     /// Look-ups ignore case and the file extension.
     /// </summary>
     public class AssetBundle : Object
@@ -121,13 +121,13 @@ namespace UnityEngine
             var key = name + "|" + type.FullName;
             if (loaded.TryGetValue(key, out var found) && found) return found;
             Object asset = null;
-            var component = line.Contains("=") ? FindType(line.Substring(line.IndexOf('=') + 1).Trim()) : null;
+            var components = line.Contains("=") ? line.Substring(line.IndexOf('=') + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(FindType).ToList() : new List<Type>();
             if (type == typeof(AssetBundleManifest))
                 asset = new AssetBundleManifest(lines.Where(l => l != line).Select(NameOf).ToArray());
-            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || component != null)
+            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || components.Count > 0)
             {
                 var prefab = Player.CreateAsset(() => new GameObject(name));
-                if (component != null) prefab.AddComponent(component);
+                foreach (var component in components) prefab.AddComponent(component);
                 asset = type == typeof(GameObject) || type == typeof(Object) ? prefab : (Object)prefab.GetComponent(type);
             }
             else if (type == typeof(AudioClip) || line.Contains(":"))

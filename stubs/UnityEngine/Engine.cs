@@ -270,6 +270,8 @@ namespace UnityEngine
             return scenes.FirstOrDefault(s => s.handle == handle)?.name;
         }
 
+        internal static int SceneCount { get { return scenes.Count; } }
+
         internal static int SceneHandle(string name) { return scenes.LastOrDefault(s => s.name == name)?.handle ?? 0; }
 
         internal static bool SetActiveScene(Scene scene)

@@ -21,7 +21,17 @@ namespace UnityEngine.SceneManagement
             return Engine.LoadSceneAsync(sceneName, mode);
         }
 
-        public static bool UnloadScene(string sceneName) { return Engine.UnloadScene(Engine.SceneHandle(sceneName)); }
+        /// <summary>As in Unity, the last loaded scene is not unloaded: an error is logged and false returned.</summary>
+        public static bool UnloadScene(string sceneName)
+        {
+            var handle = Engine.SceneHandle(sceneName);
+            if (handle != 0 && Engine.SceneCount == 1)
+            {
+                Debug.LogError("Unloading the last loaded scene " + sceneName + " is not supported");
+                return false;
+            }
+            return Engine.UnloadScene(handle);
+        }
 
         public static Scene GetActiveScene() { return Engine.ActiveScene; }
 

@@ -115,7 +115,7 @@ namespace JALRERA.Arukoi
 
 			_txtDetailFarmLevel.text = _selectedFarmsRow._Name;
 			_txtDetailDescription.text = string.Format("野菜を <color=yellow>{0}個ずつ</color> 出荷します。 \nもらえる給料が <color=yellow>売上の{1}%</color> 入ります。",
-				_selectedFarmsRow._SoilSize,
+				_selectedFarmsRow._CropsSize,
 				((int)(_selectedFarmsRow._SalaryRate * 100)).ToString("D"));
 			_txtDetailCostValue.text = string.Format("{0}円", _selectedFarmsRow._Cost.ToString("#,0"));
 			_txtDetailFramMoneyValue.text = string.Format("{0}円", GameManager.SaveData.FarmMoney.ToString("#,0"));

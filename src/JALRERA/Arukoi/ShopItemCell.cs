@@ -112,9 +112,9 @@ namespace JALRERA.Arukoi
 					}
 				});
 				_txtNameValue.text = string.Format("{0}", _supportItem._Name);
-				// The Freeze item is sold as a single unit with a plain buy label in place of a
+				// The cow is sold as a single head with a plain buy label in place of a
 				// dia price, so its dia icon is hidden.
-				if(_supportItem._SupportItemID != (int)SupportItemType.Freeze) {
+				if(_supportItem._SupportItemID != (int)SupportItemType.Caw) {
 					_txtCountValue.text = string.Format("{0}個", _supportItem._Count);
 					_txtPriceValue.text = string.Format("{0}個", _supportItem._Dia.ToString("#,0"));
 					_txtPriceValue.alignment = TextAnchor.MiddleRight;
@@ -126,7 +126,7 @@ namespace JALRERA.Arukoi
 					_imgBtnDia.enabled = false;
 				}
 
-				// This is set for every support item, including Freeze, from its _Dia value.
+				// This is set for every support item, including the cow, from its _Dia value.
 				_btnBuy.interactable = GameManager.SaveData.Dia >= _supportItem._Dia;
 			}
 		}

@@ -1,7 +1,7 @@
 namespace JALRERA.Arukoi
 {
     /// <summary>
-    /// The SupportItems rows' IDs. Medalbox, MoneyUp1, AutoHarvest and Freeze have no row.
+    /// The SupportItems rows' IDs. Medalbox, MoneyUp1 and AutoHarvest have no row.
     /// </summary>
     public enum SupportItemType
     {
@@ -14,6 +14,5 @@ namespace JALRERA.Arukoi
         Medalbox,
         MoneyUp1,
         AutoHarvest,
-        Freeze,
     }
 }
