@@ -7,6 +7,9 @@ using Start;
 using UnityEngine;
 using UnityEngine.UI;
 
+// Mono creates and unloads application domains unsafely from several threads at once, so launches run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>
