@@ -198,6 +198,8 @@ public class MessageBox : MonoBehaviour
                 _tutorialIndex++;
 
                 SoundManager.PlaySE("system_ok");
+                // A page still typing (two quick taps) stops before the next one starts.
+                StopAllCoroutines();
                 StartCoroutine(Message());
             }
         }

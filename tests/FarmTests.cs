@@ -33,6 +33,20 @@ namespace Tests
         }
 
         [Fact]
+        public void LeavingASoilWhileItsVegetableLoadsHarvestsNothing()
+        {
+            Launch.Run(() =>
+            {
+                var game = Game.AtHome();
+                Game.Find("Soil2").GetComponent<Soil>().VagetableID = "ID_1";
+                game.Do("Soil2 OnPointerExit", "wait 1");
+                Assert.DoesNotContain("NullReferenceException", game.Log);
+                Assert.Equal("2", Soils());
+                Assert.Equal("0 / 25", Game.Text("_txtCropsValue"));
+            });
+        }
+
+        [Fact]
         public void WateringFillsTheMeterABubbleAddsFiveAndAFullMeterRipensEveryFreeSoil()
         {
             Launch.Run(() =>

@@ -117,6 +117,12 @@ namespace Tests
                 Assert.Equal("1個", Game.Text("_txtDia"));
                 game.Do("LoginBonusPanel(Clone) OnClickClose", "wait 2");
                 Assert.False(Game.Shown("LoginBonusPanel(Clone)"));
+                // a day later, the bonus waits for the app to come back from the background
+                GameManager.SaveData.LastLogin = DateTime.Now.AddDays(-1);
+                game.Do("pause", "wait 1");
+                Assert.False(Game.Shown("LoginBonusPanel(Clone)"));
+                game.Do("resume", "wait 1");
+                Assert.Contains("1 日目", Game.Screen());
             });
         }
 

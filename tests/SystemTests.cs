@@ -7,6 +7,7 @@ using JALRERA.Manager;
 using JALRERA.UI;
 using JALRERA.Utility;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -30,6 +31,9 @@ namespace Tests
                     Assert.Contains(Notice, game.Log);
                     Assert.True(Game.Shown("Toggle") && Game.Shown("btnClose"));
                     Assert.Equal(1, PlayerPrefs.GetInt("PrefKey.CanReview"));
+                    // the farm waits while the notice is up
+                    game.Do("wait 11");
+                    Assert.Empty(GameManager.SaveData.VegetableSoils);
                     game.Do("WebViewPanel(Clone) OnClickCheckbox", "WebViewPanel(Clone) OnClickWebClose");
                     Assert.False(Game.Shown("WebViewPanel(Clone)"));
                 });
@@ -186,6 +190,44 @@ namespace Tests
                 game.Do("btnYes click");
                 Assert.Contains("notice closed", game.Log);
                 Assert.False(Game.Shown("WebViewPanel(Clone)"));
+
+                // a page that is not the notice's JSON is an error too
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                AppData.URL_JSON_INFO = "https://studio.example/app/info/index.html";
+                SystemManager.ShowInformation(true, () => Debug.Log("page closed"));
+                game.Do("wait 1", "btnYes click");
+                Assert.Contains("page closed", game.Log);
+            });
+        }
+
+        [Fact]
+        public void HighlightsRestoreEveryButtonADialogReopenedWhileClosingAnswersAndTheNamedSceneUnloads()
+        {
+            Launch.Run(() =>
+            {
+                var game = Game.AtHome();
+                UIManager.PickupUI(Game.Find("Option"));
+                UIManager.PickupUI(Game.Find("Vegetables"));
+                Assert.True(Game.Find("Vegetables").GetComponentInChildren<Button>().enabled);
+                UIManager.ResetPickupUI();
+                Assert.True(Game.Find("Shop").GetComponentInChildren<Button>().enabled);
+
+                var dialog = DefaultDialog.Create(DialogStyle.YesNo, "question");
+                dialog.SetButtonYes(string.Empty, () => Debug.Log("answered"));
+                dialog.Show();
+                game.Do("wait 1");
+                dialog.Dismiss();
+                dialog.Show();
+                game.Do("wait 1", "btnYes click");
+                Assert.Contains("answered", game.Log);
+
+                game.Do("wait 1", "SupportItem click", "wait 1");
+                UIManager.LoadScene(SceneName.Shop, true, 0.0f, false);
+                game.Do("wait 1");
+                UIManager.UnloadScene(SceneName.SupportItem, 0.0f, false);
+                game.Do("wait 1");
+                Assert.False(Game.Shown("SupportItemScene"));
+                Assert.True(Game.Shown("ShopScene"));
             });
         }
 

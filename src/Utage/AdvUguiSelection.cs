@@ -36,7 +36,7 @@ namespace Utage
 				CoroutineCommon.CallWaitForOneFrame(() =>
 				{
 					// The object may have been destroyed during the one-second wait.
-					if (gameObject != null)
+					if (this != null)
 					{
 						iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one * 1.25f, "time", 0.25f, "easetype", iTween.EaseType.easeInBack));
 					}

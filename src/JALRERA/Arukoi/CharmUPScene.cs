@@ -395,7 +395,7 @@ namespace JALRERA.Arukoi
 
 					yield return null;
 				}
-				_txtNextCharmLevelValue.text = string.Format("次のレベルまで {0}", finishPoint.ToString("#,0"));
+				_txtNextCharmLevelValue.text = string.Format("次のレベルまで {0}", Math.Max(nextCharmPoint - finishPoint, 0).ToString("#,0"));
 			}
 
 			yield return new WaitForEndOfFrame();

@@ -181,7 +181,7 @@ namespace JALRERA.Arukoi {
                     // The jump-to-scenario branch leaves _isAcitveWaiting true, so this home
                     // instance never grows crops before the scene switches. ShowStartUp clears the
                     // flag itself later, after its dialogs.
-                    _isAcitveWaiting = false;
+                    if (GameManager.ScenariosRow != null) _isAcitveWaiting = false;
                 }
             });
 
@@ -273,10 +273,9 @@ namespace JALRERA.Arukoi {
         }
 
         void OnApplicationPause(bool pauseStatus) {
-            // This runs when the app goes to the background (pauseStatus true). Login bonus and
-            // rewards are checked then, but only outside the tutorial and waiting state. Because
-            // pauseStatus is true here, the natural ad call always passes false.
-            if (!_isAcitveWaiting && TutorialManager.IsCompleted && pauseStatus) {
+            // This runs when the app comes back from the background (pauseStatus false). Login
+            // bonus and rewards are checked then, but only outside the tutorial and waiting state.
+            if (!_isAcitveWaiting && TutorialManager.IsCompleted && !pauseStatus) {
                 RewardStatusUpdate();
                 ProvideLoginBonus(onComplete: () => {
                     if (GameManager.IsHomeScene) {

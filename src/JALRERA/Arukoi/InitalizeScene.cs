@@ -47,9 +47,8 @@ namespace JALRERA.Arukoi
             IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("initialize");
             AdBrixPluginIOS.Retention("initialize");
 
-            // This removes Initialize, but Initialization is the method that was added to
-            // InitHandler, so that subscription stays in place.
-            SystemManager.InitHandler -= Initialize;
+            // Leaves InitHandler once it has run.
+            SystemManager.InitHandler -= Initialization;
         }
 
         private void Initialize()
@@ -156,9 +155,8 @@ namespace JALRERA.Arukoi
             // Load and retrieve the AssetBundle.
             string error = string.Empty;
             LoadedAssetBundle asset = null;
-            // Polls once per frame until the bundle is available. If it never loads, this loop
-            // never ends, and error is not checked inside it.
-            while (asset == null)
+            // Polls once per frame until the bundle is available or its download has failed.
+            while (asset == null && string.IsNullOrEmpty(error))
             {
                 asset = AssetBundleManager.GetLoadedAssetBundle("sprites/vegetables", out error);
                 yield return null;
@@ -180,15 +178,18 @@ namespace JALRERA.Arukoi
 
             // Load and retrieve the AssetBundle.
             asset = null;
-            while (asset == null)
+            while (asset == null && string.IsNullOrEmpty(error))
             {
                 asset = AssetBundleManager.GetLoadedAssetBundle("sprites/farms", out error);
                 yield return null;
             }
 
             // Only the sprite for the saved farm level is preloaded.
-            var farmsRequest = asset.m_AssetBundle.LoadAssetAsync<Sprite>("ID_" + GameManager.SaveData.FarmLevel + ".png");
-            yield return farmsRequest;
+            if (asset != null && string.IsNullOrEmpty(error) == true)
+            {
+                var farmsRequest = asset.m_AssetBundle.LoadAssetAsync<Sprite>("ID_" + GameManager.SaveData.FarmLevel + ".png");
+                yield return farmsRequest;
+            }
 
             AssetsManager.LoadingAllAssets<UnityEngine.Object>("spine");
 

@@ -214,7 +214,7 @@ namespace JALRERA.Arukoi
 		{
 			// Pays with a floor of zero: 50 farm money minus 80 gives 0, not an unsigned
 			// wraparound.
-			if (((int)FarmMoney - money) < 0) {
+			if (((long)FarmMoney - money) < 0) {
 				FarmMoney = 0;
 			}
 			else {
@@ -267,9 +267,7 @@ namespace JALRERA.Arukoi
 
 		public static bool CanShareReward
 		{
-			// Compares only the day of the month, so the same day number in another month also
-			// blocks the reward.
-			get { return LastShareReward == DateTime.MinValue || LastShareReward.Day != DateTime.Now.Day; }
+			get { return LastShareReward == DateTime.MinValue || LastShareReward.Date != DateTime.Now.Date; }
 		}
 		public static void ProvideShareReward(Action onReward)
 		{

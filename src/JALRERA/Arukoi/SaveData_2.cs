@@ -204,12 +204,9 @@ namespace JALRERA.GoogleSheet
 			}
 		}
 
-		/// <summary>
-		/// Compares only the day of the month, as the old save did.
-		/// </summary>
 		public bool CanShareReward()
 		{
-			return LastShareReward == DateTime.MinValue || LastShareReward.Day != DateTime.Now.Day;
+			return LastShareReward == DateTime.MinValue || LastShareReward.Date != DateTime.Now.Date;
 		}
 
 		public void ProvideShareReward(Action onCompleted)

@@ -100,8 +100,9 @@ namespace JALRERA.Arukoi
 
 		public void OnPointerExit(PointerEventData eventData)
 		{
-			// Dragging off the plot harvests, but only while a vegetable ID is set.
-			if (!string.IsNullOrEmpty(_vegetableID))
+			// Dragging off the plot harvests, but only while a vegetable ID is set and its
+			// vegetable has been created.
+			if (!string.IsNullOrEmpty(_vegetableID) && _vegetable != null)
 			{
 				SoundManager.PlaySE("swing");
 

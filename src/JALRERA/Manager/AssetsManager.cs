@@ -58,7 +58,7 @@ namespace JALRERA.Manager {
 
 				AssetBundles.LoadedAssetBundle asset = null;
 
-				while (asset == null) {
+				while (asset == null && string.IsNullOrEmpty (error)) {
 					asset = AssetBundles.AssetBundleManager.GetLoadedAssetBundle(assetBundleName , out error);
 					yield return null;
 				}
@@ -98,7 +98,7 @@ namespace JALRERA.Manager {
 
 				AssetBundles.LoadedAssetBundle asset = null;
 
-				while (asset == null) {
+				while (asset == null && string.IsNullOrEmpty (error)) {
 					asset = AssetBundles.AssetBundleManager.GetLoadedAssetBundle(assetBundleName , out error);
 					yield return null;
 				}

@@ -214,10 +214,10 @@ namespace JALRERA.Manager {
                     Instance._nextBGMName = string.Empty;
                     Instance._bgmSource.clip = Instance._bgmDic[bgmName];
                     Instance._bgmSource.Play();
-                } else if ( Instance._bgmSource.clip.name != bgmName ) {
+                } else if ( Instance._bgmSource.clip.name != bgmName || Instance._isFadeOut ) {
                     // A different clip is queued and started only once the fade reaches zero.
-                    // Asking for the clip already playing does nothing, so the track never
-                    // restarts.
+                    // Asking for the clip already playing does nothing unless it is fading out;
+                    // then it is queued too, so the last request wins.
                     Instance._nextBGMName = bgmName;
                     FadeOutBGM( fadeSpeedRate );
                 }

@@ -184,6 +184,7 @@ namespace JALRERA.Manager
                 yield return null;
             }
             onCompletion(www.texture);
+            www.Dispose();
         }
 
         /// <summary>
@@ -195,9 +196,10 @@ namespace JALRERA.Manager
             // １Frame待って画像をキャプチャ
             CoroutineCommon.CallWaitForOneFrame(()=>
             {
-                // This relative path resolves to persistentDataPath on devices, which matches
-                // GetScreenShotPath; the "datas" folder name must stay the same in both places.
-                Application.CaptureScreenshot("datas/" + name);
+                // On devices the relative path resolves to persistentDataPath, which matches
+                // GetScreenShotPath; elsewhere the capture is written to GetScreenShotPath itself.
+                bool isDevice = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android;
+                Application.CaptureScreenshot(isDevice ? "datas/" + name : GetScreenShotPath(name));
                 CoroutineCommon.CallWaitForOneFrame(() =>
                 {
                     SingletonMonoBehaviour<SystemManager>.Instance.StartCoroutine(SingletonMonoBehaviour<SystemManager>.Instance.LoadingCapture(name, onCompletion));
@@ -503,6 +505,10 @@ namespace JALRERA.Manager
                         webview.ShowWeb(path, true, false, true, onClose);
                         webview.WebView.AutoWebViewInsets(UIManager.DefaultCanvas.GetComponent<RectTransform>(), 485, 0, new Vector2(900, 850));
                     }
+                }
+                else
+                {
+                    ShowNetWorkErrorDialog(string.Empty, onClose);
                 }
             }, true, connectError, (WWW fail) => {
                 dialog.Dismiss();

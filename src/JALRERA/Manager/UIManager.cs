@@ -142,9 +142,9 @@ namespace JALRERA.Manager
             }
             else
             {
-                // Replaces the list, so a second call without ResetPickupUI loses the buttons
-                // disabled by the first one and they are never re-enabled.
-                enabledButtons = FindObjectsOfType<Button>().ToList().FindAll(button => button.enabled == true);
+                // Adds to the list, so a second call without ResetPickupUI keeps the buttons
+                // disabled by the first one for ResetPickupUI to re-enable.
+                enabledButtons.AddRange(FindObjectsOfType<Button>().ToList().FindAll(button => button.enabled == true));
                 enabledButtons.ForEach(button =>
                 {
                     if (button == null) return;
@@ -442,8 +442,7 @@ namespace JALRERA.Manager
                 yield return _FadeInOutAnimation(true);
             }
 
-            // Unloads the active scene, not sceneName; the parameter only reaches this method.
-            SceneManager.UnloadScene(SceneManager.GetActiveScene().name);
+            SceneManager.UnloadScene(sceneName);
 
             if (animation)
             {

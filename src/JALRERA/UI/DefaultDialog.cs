@@ -174,6 +174,9 @@ namespace JALRERA.UI
         public void Show()
         {
             isFinishShown = true;
+            // Dismiss disables the buttons; a Show during the close animation needs them back.
+            btnYes.enabled = true;
+            btnNo.enabled = true;
             UIManager.ShowDialog(this);
             dialogFrame.transform.localScale = Vector3.zero;
             iTween.ScaleTo(dialogFrame, iTween.Hash("scale", Vector3.one, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));

@@ -27,10 +27,9 @@ namespace JALRERA.UI
         {
             set {
                 _progress = value;
-                // Only values strictly between 0 and 1 update the bar; 0, 1 and anything outside
-                // that range are ignored. "P1" shows 0.256 as 25.6 with the culture's percent
-                // sign.
-                if ( 0 < _progress && _progress < 1 )
+                // Only values above 0 up to 1 update the bar; 0 and anything outside that range
+                // are ignored. "P1" shows 0.256 as 25.6 with the culture's percent sign.
+                if ( 0 < _progress && _progress <= 1 )
                 {
                     _imgMater.fillAmount = _progress;
                     _txtProgress.text = _progress.ToString("P1");
